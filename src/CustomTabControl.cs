@@ -1,0 +1,559 @@
+using Shared;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Security.Permissions;
+using System.Windows.Forms;
+
+/// <summary>
+/// Owner-drawn tab control. All tab drawing goes through PaintTabs, and a child scroller window,
+/// once hooked, is painted by PaintScrollButtons instead of natively.
+/// </summary>
+[ToolboxBitmap(typeof(TabControl))]
+internal sealed class CustomTabControl : TabControl
+{
+	/// <summary>
+	/// Collection editor that only creates TabPage items.
+	/// </summary>
+	internal sealed class TabPageCollectionEditor : System.ComponentModel.Design.CollectionEditor
+	{
+		public TabPageCollectionEditor(System.Type b) : base(b)
+		{
+		}
+		protected override System.Type CreateCollectionItemType()
+		{
+			System.Type result = typeof(TabPage);
+			return result;
+		}
+	}
+	private readonly Color borderColor;
+	private readonly System.Windows.Forms.ImageList imageList;
+	private Color highlightColor;
+	private Color selectedStripColor;
+	private bool scrollerHooked;
+	private IContainer components;
+	private int hoverIndex;
+	private Color stripColor;
+	private Color backgroundColor;
+	private SubclassedWindow scrollerWindow;
+	private Color tabColor;
+	private Color hoverTabColor;
+	private Color selectedTabColor;
+	public CustomTabControl() : base()
+	{
+		this.borderColor = Color.FromArgb(200, 200, 200);
+		this.selectedStripColor = Color.DodgerBlue;
+		// -1 means no tab is hovered. UpdateHover and PaintTab compare against this value.
+		this.hoverIndex = -1;
+		this.stripColor = ColorExtension.B(Color.White, 0.25);
+		this.backgroundColor = SystemColors.Control;
+		this.tabColor = ColorExtension.B(Color.White, 0.15);
+		this.hoverTabColor = ColorExtension.B(Color.White, 0.1);
+		this.selectedTabColor = ColorExtension.B(Color.White, 0.05);
+		this.InitializeComponent();
+		// UserPaint with AllPaintingInWmPaint routes every repaint through OnPaint, so the native
+		// tab look never shows. DoubleBuffer keeps the frequent hover repaints from flickering.
+		base.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor, true);
+		this.scrollerHooked = false;
+		base.ControlAdded += new ControlEventHandler(this.OnTabControlAdded);
+		// Removing a tab can hide or replace the scroller window, so the hook is looked up again
+		// and repainted.
+		base.ControlRemoved += delegate(object b, ControlEventArgs l)
+		{
+			this.FindScroller();
+			this.InvalidateScroller();
+		};
+		base.SelectedIndexChanged += new EventHandler(this.OnSelectedTabChanged);
+		base.BackColor = Color.FromArgb(60, 60, 60);
+		base.ForeColor = Color.Silver;
+		this.SetHighlightColor(Color.Orange);
+		this.imageList = new System.Windows.Forms.ImageList();
+		this.MouseEnter += new EventHandler(this.OnMouseEnterControl);
+		this.MouseLeave += new EventHandler(this.OnMouseLeaveControl);
+		this.MouseMove += new MouseEventHandler(this.OnMouseMoveControl);
+	}
+	public Color GetHighlightColor()
+	{
+		Color result = this.highlightColor;
+		return result;
+	}
+	public void SetHighlightColor(Color b)
+	{
+		this.highlightColor = b;
+		this.Invalidate();
+	}
+	private int GetHoveredTabIndex()
+	{
+		// Disabled tabs are skipped, so pointing at one yields -1 and it never gets the hover
+		// fill. The first enabled tab whose rectangle holds the cursor wins.
+		Point point = base.PointToClient(Cursor.Position);
+		for (int i = 0; i < this.GetTabPages().Count; i++)
+		{
+			if (base.GetTabRect(i).Contains(point))
+			{
+				if (this.GetTabPages()[i].Enabled)
+				{
+					return i;
+				}
+			}
+		}
+		return -1;
+	}
+	private void UpdateHover()
+	{
+		int num = this.GetHoveredTabIndex();
+		// Repaints only when the hovered tab changes. Update paints at once instead of waiting for
+		// the next idle paint.
+		bool flag = num != this.hoverIndex;
+		if (flag)
+		{
+			bool flag2 = this.hoverIndex != -1;
+			if (flag2)
+			{
+				// The old rectangle must be invalidated before hoverIndex is overwritten, or the
+				// previous tab keeps its hover fill.
+				this.Invalidate(base.GetTabRect(this.hoverIndex));
+			}
+			this.hoverIndex = num;
+			bool flag3 = this.hoverIndex != -1;
+			if (flag3)
+			{
+				this.Invalidate(base.GetTabRect(this.hoverIndex));
+			}
+			this.Update();
+		}
+	}
+	protected override void OnSelecting(TabControlCancelEventArgs b)
+	{
+		// A null page returns without calling base, so Selecting handlers are not raised for it.
+		// For a disabled page, Cancel is set before base runs, so handlers already see it
+		// cancelled.
+		bool flag = b.TabPage == null;
+		if (!flag)
+		{
+			bool flag2 = !b.TabPage.Enabled;
+			if (flag2)
+			{
+				b.Cancel = true;
+			}
+			base.OnSelecting(b);
+		}
+	}
+	protected override void Dispose(bool b)
+	{
+		bool flag = b;
+		if (flag)
+		{
+			bool flag2 = this.components != null;
+			if (flag2)
+			{
+				this.components.Dispose();
+			}
+			this.imageList.Dispose();
+		}
+		base.Dispose(b);
+	}
+	protected override void OnPaint(PaintEventArgs b)
+	{
+		this.PaintTabs(b.Graphics);
+	}
+	internal void PaintTabs(Graphics b)
+	{
+		bool flag = !base.Visible;
+		if (flag)
+		{
+		}
+		else
+		{
+			Rectangle clientRectangle = base.ClientRectangle;
+			Rectangle displayRectangle = base.DisplayRectangle;
+			SolidBrush solidBrush = new SolidBrush(this.backgroundColor);
+			b.FillRectangle(solidBrush, clientRectangle);
+			solidBrush.Dispose();
+			int width = SystemInformation.Border3DSize.Width;
+			Pen pen = new Pen(this.borderColor);
+			displayRectangle.Inflate(width, width);
+			b.DrawRectangle(pen, displayRectangle);
+			pen.Dispose();
+			Region clip = b.Clip;
+			// Clip width is num - 5. With no visible scroller, a 400 px display width gives a 400
+			// px clip. With the scroller at client x 300, the clip is 295 px, so tabs never draw
+			// under the arrows.
+			int num = displayRectangle.Width + 5;
+			bool flag2 = this.scrollerHooked;
+			if (flag2)
+			{
+				bool flag3 = NativeMethods.IsWindowVisible(this.scrollerWindow.Handle);
+				if (flag3)
+				{
+					Rectangle rect = default(Rectangle);
+					NativeMethods.GetWindowRect(this.scrollerWindow.Handle, ref rect);
+					Rectangle rectangle = base.RectangleToClient(rect);
+					num = rectangle.X;
+				}
+			}
+			Rectangle rect2 = new Rectangle(displayRectangle.Left, clientRectangle.Top, num - 5, clientRectangle.Height);
+			b.SetClip(rect2);
+			for (int i = 0; i < base.TabCount; i++)
+			{
+				this.PaintTab(b, this.GetTabPages()[i], i);
+			}
+			// The clip is restored so the selected-page border below is not cut off by the tab
+			// clip.
+			b.Clip = clip;
+			bool flag4 = base.SelectedTab != null;
+			if (flag4)
+			{
+				TabPage selectedTab = base.SelectedTab;
+				Color backColor = selectedTab.BackColor;
+				pen = new Pen(backColor);
+				// Paints the band just inside the frame in the selected page's back color, so the
+				// frame reads as one line around the page.
+				displayRectangle.Offset(1, 1);
+				displayRectangle.Width -= 2;
+				displayRectangle.Height -= 2;
+				b.DrawRectangle(pen, displayRectangle);
+				displayRectangle.Width -= 1;
+				displayRectangle.Height -= 1;
+				b.DrawRectangle(pen, displayRectangle);
+				pen.Dispose();
+			}
+		}
+	}
+	internal void PaintTab(Graphics b, TabPage l, int r)
+	{
+		// A zero ItemSize dimension means there is nothing to draw, so the tab is skipped.
+		bool flag = base.ItemSize.Width == 0 || base.ItemSize.Height == 0;
+		if (!flag)
+		{
+			Rectangle tabRect = base.GetTabRect(r);
+			RectangleF bounds = base.GetTabRect(r);
+			bool flag2 = base.SelectedIndex == r;
+			bool flag3 = r == this.hoverIndex;
+			// The selected tab's outline is raised 2 px. num2 is 0, so corners stay square, and
+			// the last point repeats the first to close the shape.
+			int num = flag2 ? -2 : 0;
+			int num2 = 0;
+			Point[] points = new Point[7];
+			bool flag4 = base.Alignment == TabAlignment.Top;
+			if (flag4)
+			{
+				points[0] = new Point(tabRect.Left, tabRect.Bottom);
+				points[1] = new Point(tabRect.Left, tabRect.Top + num2 + num);
+				points[2] = new Point(tabRect.Left + num2, tabRect.Top + num);
+				points[3] = new Point(tabRect.Right - num2, tabRect.Top + num);
+				points[4] = new Point(tabRect.Right, tabRect.Top + num2 + num);
+				points[5] = new Point(tabRect.Right, tabRect.Bottom);
+				points[6] = new Point(tabRect.Left, tabRect.Bottom);
+			}
+			else
+			{
+				bool flag5 = base.Alignment == TabAlignment.Bottom;
+				if (flag5)
+				{
+					points[0] = new Point(tabRect.Left, tabRect.Top);
+					points[1] = new Point(tabRect.Right, tabRect.Top);
+					points[2] = new Point(tabRect.Right, tabRect.Bottom - num2);
+					points[3] = new Point(tabRect.Right - num2, tabRect.Bottom);
+					points[4] = new Point(tabRect.Left + num2, tabRect.Bottom);
+					points[5] = new Point(tabRect.Left, tabRect.Bottom - num2);
+					points[6] = new Point(tabRect.Left, tabRect.Top);
+				}
+				else
+				{
+					b.FillRectangle(Brushes.Black, tabRect);
+				}
+			}
+			bool flag6 = flag2;
+			if (flag6)
+			{
+				b.FillRectangle(new SolidBrush(this.selectedTabColor), tabRect);
+			}
+			else
+			{
+				bool flag7 = flag3;
+				if (flag7)
+				{
+					b.FillRectangle(new SolidBrush(this.hoverTabColor), tabRect);
+				}
+				else
+				{
+					b.FillRectangle(new SolidBrush(this.tabColor), tabRect);
+				}
+			}
+			b.DrawPolygon(new Pen(this.borderColor), points);
+			bool flag8 = flag2;
+			if (flag8)
+			{
+				// The accent strip starts 1 px above the tab to follow the raised outline.
+				Rectangle rect = new Rectangle(tabRect.X + 1, tabRect.Y - 1, tabRect.Width - 1, 2);
+				b.FillRectangle(new SolidBrush(this.selectedStripColor), rect);
+			}
+			else
+			{
+				Rectangle rect2 = new Rectangle(tabRect.X, tabRect.Y, tabRect.Width, 2);
+				b.FillRectangle(new SolidBrush(this.stripColor), rect2);
+			}
+			bool flag9 = flag2;
+			if (flag9)
+			{
+				// Draws over the border between the selected tab and its page so they appear
+				// joined. Top alignment covers two rows below the tab, Bottom covers three rows
+				// above it.
+				Pen pen = new Pen(l.BackColor);
+				TabAlignment alignment = base.Alignment;
+				if (alignment != TabAlignment.Top)
+				{
+					if (alignment == TabAlignment.Bottom)
+					{
+						b.DrawLine(pen, tabRect.Left + 1, tabRect.Top, tabRect.Right - 1, tabRect.Top);
+						b.DrawLine(pen, tabRect.Left + 1, tabRect.Top - 1, tabRect.Right - 1, tabRect.Top - 1);
+						b.DrawLine(pen, tabRect.Left + 1, tabRect.Top - 2, tabRect.Right - 1, tabRect.Top - 2);
+					}
+				}
+				else
+				{
+					b.DrawLine(pen, tabRect.Left + 1, tabRect.Bottom, tabRect.Right - 1, tabRect.Bottom);
+					b.DrawLine(pen, tabRect.Left + 1, tabRect.Bottom + 1, tabRect.Right - 1, tabRect.Bottom + 1);
+				}
+				pen.Dispose();
+			}
+			// The icon sits 8 px in and is centred vertically. The text area shifts right by 8 +
+			// width + 2, so a 16 px image moves the text by 26 px.
+			bool flag10 = l.ImageIndex >= 0 && base.ImageList != null && base.ImageList.Images[l.ImageIndex] != null;
+			if (flag10)
+			{
+				int num3 = 8;
+				Image image = base.ImageList.Images[l.ImageIndex];
+				Rectangle rect3 = new Rectangle(tabRect.X + num3, tabRect.Y + 1, image.Width, image.Height);
+				float num4 = (float)(num3 + image.Width + 2);
+				rect3.Y += (tabRect.Height - image.Height) / 2;
+				bounds.X += num4;
+				bounds.Width -= num4;
+				b.DrawImage(image, rect3);
+			}
+			StringFormat format = new StringFormat
+			{
+				Alignment = StringAlignment.Center,
+				LineAlignment = StringAlignment.Center
+			};
+			// flag9 equals the selected state. Selected text uses the highlight color. Hovered
+			// text passes through ColorExtension.B with 0.4. Disabled text is blended halfway
+			// toward dark gray.
+			SolidBrush solidBrush = flag9 ? new SolidBrush(this.GetHighlightColor()) : new SolidBrush(l.ForeColor);
+			bool flag11 = !flag9 && flag3;
+			if (flag11)
+			{
+				solidBrush.Color = ColorExtension.B(solidBrush.Color, 0.4);
+			}
+			else
+			{
+				bool flag12 = !l.Enabled;
+				if (flag12)
+				{
+					solidBrush.Color = ColorExtension.Lerp(solidBrush.Color, Color.FromArgb(30, 30, 30), 0.5);
+				}
+			}
+			bool flag13 = flag9;
+			if (flag13)
+			{
+				// Selected text moves up 1 px to stay centred in the raised tab.
+				bounds.Y += -1f;
+			}
+			else
+			{
+				bounds.Y = bounds.Y;
+			}
+			b.DrawString(l.Text, this.Font, solidBrush, bounds, format);
+			solidBrush.Dispose();
+		}
+	}
+	internal void PaintScrollButtons(Graphics b)
+	{
+		Rectangle rect = default(Rectangle);
+		// The whole scroller client area is filled first so the native arrows are covered before
+		// the frame and chevrons are drawn.
+		NativeMethods.GetClientRect(this.scrollerWindow.Handle, ref rect);
+		Brush brush = new SolidBrush(this.GetBackgroundColor());
+		b.FillRectangle(brush, rect);
+		brush.Dispose();
+		rect.Y += 2;
+		Pen pen = new Pen(SystemColors.ControlDarkDark);
+		Rectangle rectangle = rect;
+		rectangle.Width--;
+		rectangle.Height -= 3;
+		b.DrawRectangle(pen, rectangle);
+		pen.Dispose();
+		b.SmoothingMode = SmoothingMode.AntiAlias;
+		// Two 16×16 boxes, the second overlapping the first by 2 px. The left chevron's point is
+		// at 0.2 of the width, the right one's at 0.8.
+		RectangleF rectangleF = new RectangleF((float)(rect.Left + 4), (float)rect.Top + 0.5f, 16f, 16f);
+		RectangleF rectangleF2 = rectangleF;
+		rectangleF2.X += rectangleF.Width - 2f;
+		PointF[] array;
+		PointF[] array2 = array = new PointF[]
+		{
+			new PointF(rectangleF.Left + rectangleF.Width * 0.5f, rectangleF.Top + rectangleF.Height * 0.8f),
+			new PointF(rectangleF.Left + rectangleF.Width * 0.2f, rectangleF.Top + rectangleF.Height * 0.5f),
+			new PointF(rectangleF.Left + rectangleF.Width * 0.5f, rectangleF.Top + rectangleF.Height * 0.2f)
+		};
+		array = (new PointF[]
+		{
+			new PointF(rectangleF2.Left + rectangleF2.Width * 0.5f, rectangleF2.Top + rectangleF2.Height * 0.8f),
+			new PointF(rectangleF2.Left + rectangleF2.Width * 0.8f, rectangleF2.Top + rectangleF2.Height * 0.5f),
+			new PointF(rectangleF2.Left + rectangleF2.Width * 0.5f, rectangleF2.Top + rectangleF2.Height * 0.2f)
+		});
+		b.DrawLines(new Pen(Color.Silver, 2f), array2);
+		b.DrawLines(new Pen(Color.Silver, 2f), array);
+	}
+	protected override void OnCreateControl()
+	{
+		base.OnCreateControl();
+		// The scroller child only exists once the handle is created, so it is searched for here as
+		// well as on tab add and remove.
+		this.FindScroller();
+	}
+	private void OnTabControlAdded(object b, ControlEventArgs l)
+	{
+		this.FindScroller();
+		this.InvalidateScroller();
+	}
+	private void OnSelectedTabChanged(object b, EventArgs l)
+	{
+		this.InvalidateScroller();
+		this.Invalidate();
+	}
+	private void FindScroller()
+	{
+		// Hooks the first window from the GetWindow chain whose class name matches the resource
+		// string. It subclasses that window only once while scrollerHooked is set.
+		int className = 5;
+		bool flag = false;
+		IntPtr intPtr = NativeMethods.GetWindow(base.Handle, className);
+		while (intPtr != IntPtr.Zero)
+		{
+			// The 33-char buffer with a limit of 32 keeps GetClassName inside the array. Longer
+			// names are truncated and will not match.
+			char[] array = new char[33];
+			int num = NativeMethods.GetClassName(intPtr, array, 32);
+			string a = new string(array, 0, num);
+			bool flag2 = a == ResourceStrings.GetString(400508357);
+			if (flag2)
+			{
+				flag = true;
+				bool flag3 = !this.scrollerHooked;
+				if (flag3)
+				{
+					this.scrollerWindow = new SubclassedWindow(intPtr, true);
+					this.scrollerWindow.cak(new SubclassedWindow.WindowProcHandler(this.ScrollerWndProc));
+					this.scrollerHooked = true;
+				}
+				break;
+			}
+			intPtr = NativeMethods.GetWindow(intPtr, 2);
+		}
+		// If the window was hooked but is no longer found, the flag is cleared so painting and
+		// invalidation stop using the old handle.
+		bool flag4 = flag || !this.scrollerHooked;
+		if (!flag4)
+		{
+			this.scrollerHooked = false;
+		}
+	}
+	private void InvalidateScroller()
+	{
+		bool flag = !this.scrollerHooked;
+		if (!flag)
+		{
+			bool flag2 = NativeMethods.IsWindowVisible(this.scrollerWindow.Handle);
+			if (flag2)
+			{
+				Rectangle rect = default(Rectangle);
+				NativeMethods.GetClientRect(this.scrollerWindow.Handle, ref rect);
+				NativeMethods.InvalidateRect(this.scrollerWindow.Handle, ref rect, true);
+			}
+		}
+	}
+	protected override void WndProc(ref System.Windows.Forms.Message b)
+	{
+		// For this message, a zero ItemSize dimension is answered with 1 and base handling is
+		// skipped.
+		bool flag = b.Msg == 4904;
+		if (flag)
+		{
+			bool flag2 = base.ItemSize.Height != 0 && base.ItemSize.Width != 0;
+			if (flag2)
+			{
+				base.WndProc(ref b);
+			}
+			else
+			{
+				b.Result = (IntPtr)1;
+			}
+		}
+		else
+		{
+			base.WndProc(ref b);
+		}
+	}
+	private int ScrollerWndProc(ref System.Windows.Forms.Message b)
+	{
+		int msg = b.Msg;
+		int result;
+		// Only this message is handled here. Every other message returns 0.
+		if (msg == 15)
+		{
+			IntPtr hdc = NativeMethods.GetWindowDC(this.scrollerWindow.Handle);
+			Graphics graphics = Graphics.FromHdc(hdc);
+			this.PaintScrollButtons(graphics);
+			graphics.Dispose();
+			// The DC is released only after the Graphics built on it is disposed.
+			NativeMethods.ReleaseDC(this.scrollerWindow.Handle, hdc);
+			b.Result = IntPtr.Zero;
+			Rectangle rect;
+			rect = default(Rectangle);
+			NativeMethods.GetClientRect(this.scrollerWindow.Handle, ref rect);
+			// The painted client area is validated so the same update region is not reported
+			// again.
+			NativeMethods.ValidateRect(this.scrollerWindow.Handle, ref rect);
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+	private void InitializeComponent()
+	{
+		this.components = new Container();
+	}
+	public TabControl.TabPageCollection GetTabPages()
+	{
+		TabControl.TabPageCollection result = base.TabPages;
+		return result;
+	}
+	public Color GetBackgroundColor()
+	{
+		Color result = this.backgroundColor;
+		return result;
+	}
+	public void SetBackgroundColor(Color b)
+	{
+		this.backgroundColor = b;
+		this.Invalidate();
+	}
+	private void OnMouseEnterControl(object b, EventArgs l)
+	{
+		this.UpdateHover();
+	}
+	private void OnMouseLeaveControl(object b, EventArgs l)
+	{
+		this.UpdateHover();
+	}
+	private void OnMouseMoveControl(object b, MouseEventArgs l)
+	{
+		this.UpdateHover();
+	}
+}
