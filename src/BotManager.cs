@@ -1,0 +1,28 @@
+using CoC_Bot.Modules;
+
+namespace CoC_Bot
+{
+    /// <summary>
+    ///     Whether the bot runs, and the module it is running.
+    /// </summary>
+    internal sealed class BotManager
+    {
+        internal bool IsRunning { get; private set; }
+
+        /// <summary>
+        ///     The module being run; null when none
+        /// </summary>
+        internal BotModule ExecutingModule { get; set; }
+
+        internal void Start()
+        {
+            IsRunning = true;
+        }
+
+        internal void Stop()
+        {
+            IsRunning = false;
+            ExecutingModule = null;
+        }
+    }
+}

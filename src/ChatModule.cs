@@ -1,0 +1,6 @@
+namespace CoC_Bot.Modules
+{
+    internal sealed class ChatModule : BotModule
+    {
+    }
+}

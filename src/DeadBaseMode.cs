@@ -1,0 +1,6 @@
+// ReSharper disable once CheckNamespace
+internal enum DeadBaseMode
+{
+    Disabled,
+    Enabled
+}
