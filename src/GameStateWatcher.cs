@@ -61,11 +61,6 @@ internal sealed class GameStateWatcher
         GameState state = GameStateCheck.QueryGameState();
 
         GetMainWindow().m_QueryState.Text = "Last game query: " + state;
-        if (Core.Manager != null && !Core.Manager.IsRunning)
-        {
-            wrongStateCountdown.Restart();
-            return;
-        }
 
         // do not run always !!!
         if (!_mChatDelay.IsReady)
