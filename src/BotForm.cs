@@ -36,6 +36,8 @@ internal sealed class BotForm : Form
         m_QueryState.TextChanged += (sender, e) => Logger.Info(m_QueryState.Text);
         m_StartStop = new FlatButton2 { Location = new Point(12, 44), Size = new Size(100, 30), Text = "Start" };
         m_StartStop.Click += HandleStartStopClick;
+        // The button follows every start and stop, also the watcher's.
+        Shown += (sender, e) => Core.Manager.RunningChanged += () => BeginInvoke(new Action(() => m_StartStop.Text = Core.Manager.IsRunning ? "Stop" : "Start"));
         Controls.Add(m_QueryState);
         Controls.Add(m_StartStop);
     }

@@ -1,3 +1,4 @@
+using System;
 using CoC_Bot.Modules;
 
 namespace CoC_Bot
@@ -14,15 +15,22 @@ namespace CoC_Bot
         /// </summary>
         internal BotModule ExecutingModule { get; set; }
 
+        /// <summary>
+        ///     Raised after the bot starts or stops
+        /// </summary>
+        internal event Action RunningChanged;
+
         internal void Start()
         {
             IsRunning = true;
+            RunningChanged?.Invoke();
         }
 
         internal void Stop()
         {
             IsRunning = false;
             ExecutingModule = null;
+            RunningChanged?.Invoke();
         }
     }
 }

@@ -68,6 +68,16 @@ public class GameStateWatcherTests
         return Rectangle.Round(new RectangleF(button.X * size.Width, button.Y * size.Height, button.Width * size.Width, button.Height * size.Height));
     }
 
+    private static FlatButton2 StartStopButton()
+    {
+        return BotForm.Instance.Controls.OfType<FlatButton2>().Single();
+    }
+
+    private static string ButtonText()
+    {
+        return (string)BotForm.Instance.Invoke(new Func<string>(() => StartStopButton().Text));
+    }
+
     private static Point[] Clicks()
     {
         lock (GameWindow.Find().Clicks)
@@ -97,18 +107,20 @@ public class GameStateWatcherTests
             var before = Directory.Exists(screenshots) ? Directory.GetFiles(screenshots, "*.png").Length : 0;
             Screen(GameState.UnknownHome);
             Core.IsAuthenticated = true;
-            Core.Manager.Start();
+            BotForm.Instance.Invoke(new Action(() => StartStopButton().PerformClick()));
 
             WaitFor(() => !Core.Manager.IsRunning);
             Assert.True(Core.AutostartWhenIngame);
             Assert.True(StateHandlers.BotStoppedByScript);
-            Assert.Equal(before + 1, Directory.GetFiles(screenshots, "*.png").Length);
+            WaitFor(() => Directory.Exists(screenshots) && Directory.GetFiles(screenshots, "*.png").Length == before + 1);
+            WaitFor(() => ButtonText() == "Start");
             var closeCorner = Core.GetPointAtScreen(0.95, 0.05);
             WaitFor(() => Clicks().Contains(closeCorner) && Core.InstanceFiberOverride == null);
 
             Screen(GameState.Ingame);
             WaitFor(() => Core.Manager.IsRunning);
             Assert.False(Core.AutostartWhenIngame);
+            WaitFor(() => ButtonText() == "Stop");
         }
     }
 
