@@ -176,6 +176,8 @@ internal static class ApplicationStartup
 
         var LogicalScreenHeight = GetDeviceCaps(desktop, 10);
         var PhysicalScreenHeight = GetDeviceCaps(desktop, 117);
+        graph.ReleaseHdc(desktop);
+        graph.Dispose();
 
         var ScreenScalingFactor =
             PhysicalScreenHeight/(float) LogicalScreenHeight;

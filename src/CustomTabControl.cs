@@ -58,9 +58,10 @@ internal sealed class CustomTabControl : TabControl
 		this.scrollerHooked = false;
 		base.ControlAdded += new ControlEventHandler(this.OnTabControlAdded);
 		// Removing a tab can hide or replace the scroller window, so the hook is looked up again
-		// and repainted.
+		// and repainted. The hovered index may no longer exist, so it is cleared.
 		base.ControlRemoved += delegate(object b, ControlEventArgs l)
 		{
+			this.hoverIndex = -1;
 			this.FindScroller();
 			this.InvalidateScroller();
 		};
@@ -268,32 +269,32 @@ internal sealed class CustomTabControl : TabControl
 			bool flag6 = flag2;
 			if (flag6)
 			{
-				b.FillRectangle(new SolidBrush(this.selectedTabColor), tabRect);
+				using (SolidBrush fill = new SolidBrush(this.selectedTabColor)) b.FillRectangle(fill, tabRect);
 			}
 			else
 			{
 				bool flag7 = flag3;
 				if (flag7)
 				{
-					b.FillRectangle(new SolidBrush(this.hoverTabColor), tabRect);
+					using (SolidBrush fill = new SolidBrush(this.hoverTabColor)) b.FillRectangle(fill, tabRect);
 				}
 				else
 				{
-					b.FillRectangle(new SolidBrush(this.tabColor), tabRect);
+					using (SolidBrush fill = new SolidBrush(this.tabColor)) b.FillRectangle(fill, tabRect);
 				}
 			}
-			b.DrawPolygon(new Pen(this.borderColor), points);
+			using (Pen outline = new Pen(this.borderColor)) b.DrawPolygon(outline, points);
 			bool flag8 = flag2;
 			if (flag8)
 			{
 				// The accent strip starts 1 px above the tab to follow the raised outline.
 				Rectangle rect = new Rectangle(tabRect.X + 1, tabRect.Y - 1, tabRect.Width - 1, 2);
-				b.FillRectangle(new SolidBrush(this.selectedStripColor), rect);
+				using (SolidBrush strip = new SolidBrush(this.selectedStripColor)) b.FillRectangle(strip, rect);
 			}
 			else
 			{
 				Rectangle rect2 = new Rectangle(tabRect.X, tabRect.Y, tabRect.Width, 2);
-				b.FillRectangle(new SolidBrush(this.stripColor), rect2);
+				using (SolidBrush strip = new SolidBrush(this.stripColor)) b.FillRectangle(strip, rect2);
 			}
 			bool flag9 = flag2;
 			if (flag9)
@@ -367,6 +368,7 @@ internal sealed class CustomTabControl : TabControl
 			}
 			b.DrawString(l.Text, this.Font, solidBrush, bounds, format);
 			solidBrush.Dispose();
+			format.Dispose();
 		}
 	}
 	internal void PaintScrollButtons(Graphics b)
@@ -404,8 +406,10 @@ internal sealed class CustomTabControl : TabControl
 			new PointF(rectangleF2.Left + rectangleF2.Width * 0.8f, rectangleF2.Top + rectangleF2.Height * 0.5f),
 			new PointF(rectangleF2.Left + rectangleF2.Width * 0.5f, rectangleF2.Top + rectangleF2.Height * 0.2f)
 		});
-		b.DrawLines(new Pen(Color.Silver, 2f), array2);
-		b.DrawLines(new Pen(Color.Silver, 2f), array);
+		pen = new Pen(Color.Silver, 2f);
+		b.DrawLines(pen, array2);
+		b.DrawLines(pen, array);
+		pen.Dispose();
 	}
 	protected override void OnCreateControl()
 	{

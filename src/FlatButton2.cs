@@ -136,6 +136,7 @@ public sealed class FlatButton2 : Button
 				paintEventArgs.Graphics.DrawImage(image, rectangle.X, rectangle.Y, image.Width, image.Height);
 				paintEventArgs.Graphics.InterpolationMode = interpolationMode;
 				paintEventArgs.Graphics.Clip = clip;
+				clip.Dispose();
 			}
 			Rectangle clientRectangle = button.ClientRectangle;
 			TextFormatFlags textFormatFlags = this.GetTextFormatFlags(this.TextAlign);

@@ -26,6 +26,7 @@ internal static class InstanceProvider
         catch (Exception ex)
         {
             Logger.Error(ResourceStrings.GetString(400533192) + ex.Message);
+            instance = null;
         }
         return null;
     }

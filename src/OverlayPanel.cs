@@ -101,13 +101,15 @@ internal sealed class OverlayPanel : Panel
         var marginWidth = screenWidth - ClientRectangle.Width;
         if (marginWidth > 0)
         {
-            graphics.FillRectangle(new SolidBrush(bitmap.GetPixel(1, 1)),
-                new Rectangle(ClientRectangle.Width - 1, 1, marginWidth, rect.Height - 2));
+            using (var marginBrush = new SolidBrush(bitmap.GetPixel(1, 1)))
+                graphics.FillRectangle(marginBrush, new Rectangle(ClientRectangle.Width - 1, 1, marginWidth, rect.Height - 2));
         }
         graphics.FillRectangle(solidBrush, 0, 0, rectangle.Width, rectangle.Height);
 
+        solidBrush.Dispose();
         graphics.Dispose();
 
+        this.overlayImage?.Dispose();
         this.overlayImage = bitmap;
     }
     #endregion

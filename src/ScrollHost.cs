@@ -147,10 +147,11 @@ public sealed class ScrollHost : UserControl {
 		hostedControl = control;
 		AttachControl(hostedControl);
 		// SetPosition ignores unchanged values, so nudging up and back forces a relayout and a
-		// sync with the new control. At maximum the first call is clamped away and the pair ends
-		// one below maximum.
-		SetPosition(GetPosition() + 1);
-		SetPosition(GetPosition() - 1);
+		// sync with the new control. Going back to the saved position keeps it at maximum, where
+		// the first call is clamped away.
+		int current = GetPosition();
+		SetPosition(current + 1);
+		SetPosition(current);
 		UpdateScrollLayout();
 		Invalidate();
 	}
@@ -167,8 +168,8 @@ public sealed class ScrollHost : UserControl {
 		Point p = PointToClient(Cursor.Position);
 		int delta = p.Y - MouseGrabY;
 		// Pixel drag maps to value units: 20 px over a grab range of 200 with maximum 1000 moves
-		// 100.
-		int deltaVal = (int)((delta / (float)grabrange) * GetMaximum());
+		// 100. With no grab range the thumb fills the track and nothing moves.
+		int deltaVal = grabrange > 0 ? (int)((delta / (float)grabrange) * GetMaximum()) : 0;
 
 		SetPosition(ScrollStartVF + deltaVal);
 		Invalidate();
@@ -215,8 +216,9 @@ public sealed class ScrollHost : UserControl {
 				textBox.ZoomFactor = 1f;
 			}
 		}
-		SetPosition(GetPosition() + 1);
-		SetPosition(GetPosition() - 1);
+		int current = GetPosition();
+		SetPosition(current + 1);
+		SetPosition(current);
 	}
 	private void DetachControl(Control control) {
 		var panel = control as Panel;
@@ -236,8 +238,9 @@ public sealed class ScrollHost : UserControl {
 		}
 	}
 	private void hostedVisibleChanged(object sender, EventArgs e) {
-		SetPosition(GetPosition() + 1);
-		SetPosition(GetPosition() - 1);
+		int current = GetPosition();
+		SetPosition(current + 1);
+		SetPosition(current);
 	}
 	private void hostedPanelMouseEnter(object sender, EventArgs e) {
 		var panel = (Panel)sender;

@@ -70,6 +70,7 @@ sealed class SliderControl : Control {
 	}
 	public void SetValue(double v) {
 		progress = v;
+		Invalidate();
 	}
 	public bool GetIsFilled() {
 		return filled;
@@ -120,7 +121,9 @@ sealed class SliderControl : Control {
 				GammaCorrection = false,
 				WrapMode = WrapMode.TileFlipXY
 			};
-			e.Graphics.DrawRectangle(new Pen(gradientBrush), outerRect);
+			using (var pen = new Pen(gradientBrush))
+				e.Graphics.DrawRectangle(pen, outerRect);
+			gradientBrush.Dispose();
 
 			outerRect.Width += 1;
 			outerRect.Height += 1;
@@ -139,10 +142,12 @@ sealed class SliderControl : Control {
 			// For example, an inner width of 100 px at value 0.37 fills 37 px.
 			outerRect.Width = (int)(outerRect.Width * GetValue());
 			e.Graphics.FillRectangle(gradientBrush, outerRect);
+			gradientBrush.Dispose();
 
 			var s = GetLabelFormatter() == null ? drawDefaultText(GetValue()) : GetLabelFormatter()(GetValue());
 			var rect = ClientRectangle;
-			TextRenderer.DrawText(e.Graphics, s, Font, rect, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
+			if (GetShowLabel())
+				TextRenderer.DrawText(e.Graphics, s, Font, rect, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
 		}
 		catch (Exception) {}
 	}

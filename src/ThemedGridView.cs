@@ -221,12 +221,13 @@ internal sealed class ThemedGridView : DataGridView
 
         if (ColumnHeadersVisible)
         {
-            // Dividers are drawn after the default paint, at the running sum of column widths;
-            // widths 50 and 80 give lines at x = 50 and x = 130.
+            // Dividers are drawn after the default paint, at the running sum of visible column
+            // widths less the horizontal scroll; widths 50 and 80 give lines at x = 50 and x = 130.
             int height = ColumnHeadersHeight - 1;
-            int x = 0;
+            int x = -HorizontalScrollingOffset;
             for (int i = 0; i < Columns.Count; i++)
             {
+                if (!Columns[i].Visible) continue;
                 // Divider
                 x += Columns[i].Width;
                 e.Graphics.DrawLine(_mBorderPen, x, 1, x, height);
@@ -322,7 +323,9 @@ internal sealed class ThemedGridView : DataGridView
             int newIndex = Rows.Add(1);
             for (int i = 0; i < rowData.Item1.Count; i++)
                 Rows[newIndex].Cells[i].Value = rowData.Item1[i];
-            Rows[newIndex].Tag = rowData.Item2;
+            // Each paste gets its own deep copy, so pasted rows never share one tag object.
+            var settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.All };
+            Rows[newIndex].Tag = rowData.Item2 == null ? null : JsonConvert.DeserializeObject(JsonConvert.SerializeObject(rowData.Item2, settings), rowData.Item2.GetType(), settings);
             pastedRows.Add(newIndex);
         }
         return pastedRows;
@@ -345,6 +348,13 @@ internal sealed class ThemedGridView : DataGridView
     private void _HandleResized(object sender, EventArgs e)
     {
         Invalidate();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+            _mBorderPen.Dispose();
+        base.Dispose(disposing);
     }
 
     private void _HandleVisibleChanged(object sender, EventArgs e)

@@ -65,6 +65,9 @@ public class ControlTests
             Assert.Equal(new[] { 0 }, target.PasteCopiedRows(new List<Type> { typeof(Schedule) }));
             Assert.Equal(6, ((Schedule)target.Rows[0].Tag).Hour);
             Assert.Equal(2, target.PasteCopiedRows(null).Count);
+            var schedules = target.Rows.Cast<DataGridViewRow>().Select(r => r.Tag).OfType<Schedule>().ToArray();
+            Assert.Equal(2, schedules.Length);
+            Assert.NotSame(schedules[0], schedules[1]);
             Assert.Equal("abb", string.Concat(Order(target).OrderBy(c => c)));
             var pasted = target.Rows.Cast<DataGridViewRow>().Select(r => r.Tag).OfType<Preset>().Single();
             Assert.Equal("first", pasted.Name);
@@ -139,6 +142,34 @@ public class ControlTests
     }
 
     [Fact]
+    public void SliderRepaintsOnANewValueAndDrawsItsLabelOnlyWhenShown()
+    {
+        var slider = new SliderControl { Size = new Size(200, 20), BackColor = Color.Black, ForeColor = Color.White };
+        using (Show(slider))
+        {
+            var invalidated = false;
+            slider.Invalidated += (sender, e) => invalidated = true;
+            slider.SetValue(0);
+            Assert.True(invalidated);
+
+            Func<bool> labelDrawn = () =>
+            {
+                var bitmap = new Bitmap(200, 20);
+                slider.DrawToBitmap(bitmap, new Rectangle(0, 0, 200, 20));
+                for (var x = 3; x < 197; x++)
+                for (var y = 3; y < 17; y++)
+                    if (bitmap.GetPixel(x, y).ToArgb() != Color.Black.ToArgb())
+                        return true;
+                return false;
+            };
+            slider.SetShowLabel(true);
+            Assert.True(labelDrawn());
+            slider.SetShowLabel(false);
+            Assert.False(labelDrawn());
+        }
+    }
+
+    [Fact]
     public void SelectingADeepNodeExpandsItAndItsAncestors()
     {
         var tree = new HighlightTreeView { Size = new Size(200, 200) };
@@ -156,7 +187,7 @@ public class ControlTests
     }
 
     [Fact]
-    public void ADisabledTabCannotBeSelected()
+    public void ADisabledTabCannotBeSelectedAndTheHoveredTabCanBeRemoved()
     {
         var tabs = new CustomTabControl { Size = new Size(300, 200) };
         var disabled = new TabPage("off") { Enabled = false };
@@ -168,6 +199,12 @@ public class ControlTests
             Assert.Equal(0, tabs.SelectedIndex);
             tabs.SelectedTab = enabled;
             Assert.Same(enabled, tabs.SelectedTab);
+
+            var last = tabs.GetTabRect(2);
+            Cursor.Position = tabs.PointToScreen(new Point(last.X + last.Width / 2, last.Y + last.Height / 2));
+            Raise(tabs, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 0, 0, 0));
+            tabs.TabPages.Remove(enabled);
+            Raise(tabs, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 0, 0, 0));
         }
     }
 
