@@ -40,7 +40,7 @@ internal static class ApplicationStartup
     private static void Main()
     {
         ApplicationStartup.InstallExceptionHandlers();
-        WindowNative.ekn(WindowNative.ProcessFlags.Continuous | WindowNative.ProcessFlags.DisplayRequired);
+        WindowNative.SetExecutionState(WindowNative.ProcessFlags.Continuous | WindowNative.ProcessFlags.DisplayRequired);
         Thread.CurrentThread.Name = ln.fbp(400507691);
         ApplicationStartup.CheckDotNetVersion();
         CultureInfo cultureInfo = (CultureInfo) Thread.CurrentThread.CurrentCulture.Clone();

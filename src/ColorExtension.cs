@@ -17,7 +17,7 @@ namespace Shared
         /// <summary>
         ///     Darkens the colour toward black by the fraction
         /// </summary>
-        public static Color B(Color color, double amount) =>
+        public static Color Darken(Color color, double amount) =>
             color.Lerp(Color.FromArgb(color.A, Color.Black), amount);
     }
 }

@@ -46,11 +46,11 @@ internal sealed class CustomTabControl : TabControl
 		this.selectedStripColor = Color.DodgerBlue;
 		// -1 means no tab is hovered. UpdateHover and PaintTab compare against this value.
 		this.hoverIndex = -1;
-		this.stripColor = ColorExtension.B(Color.White, 0.25);
+		this.stripColor = ColorExtension.Darken(Color.White, 0.25);
 		this.backgroundColor = SystemColors.Control;
-		this.tabColor = ColorExtension.B(Color.White, 0.15);
-		this.hoverTabColor = ColorExtension.B(Color.White, 0.1);
-		this.selectedTabColor = ColorExtension.B(Color.White, 0.05);
+		this.tabColor = ColorExtension.Darken(Color.White, 0.15);
+		this.hoverTabColor = ColorExtension.Darken(Color.White, 0.1);
+		this.selectedTabColor = ColorExtension.Darken(Color.White, 0.05);
 		this.InitializeComponent();
 		// UserPaint with AllPaintingInWmPaint routes every repaint through OnPaint, so the native
 		// tab look never shows. DoubleBuffer keeps the frequent hover repaints from flickering.
@@ -340,13 +340,13 @@ internal sealed class CustomTabControl : TabControl
 				LineAlignment = StringAlignment.Center
 			};
 			// flag9 equals the selected state. Selected text uses the highlight color. Hovered
-			// text passes through ColorExtension.B with 0.4. Disabled text is blended halfway
+			// text passes through ColorExtension.Darken with 0.4. Disabled text is blended halfway
 			// toward dark gray.
 			SolidBrush solidBrush = flag9 ? new SolidBrush(this.GetHighlightColor()) : new SolidBrush(l.ForeColor);
 			bool flag11 = !flag9 && flag3;
 			if (flag11)
 			{
-				solidBrush.Color = ColorExtension.B(solidBrush.Color, 0.4);
+				solidBrush.Color = ColorExtension.Darken(solidBrush.Color, 0.4);
 			}
 			else
 			{
@@ -450,7 +450,7 @@ internal sealed class CustomTabControl : TabControl
 				if (flag3)
 				{
 					this.scrollerWindow = new SubclassedWindow(intPtr, true);
-					this.scrollerWindow.cak(new SubclassedWindow.WindowProcHandler(this.ScrollerWndProc));
+					this.scrollerWindow.SetHandler(new SubclassedWindow.WindowProcHandler(this.ScrollerWndProc));
 					this.scrollerHooked = true;
 				}
 				break;

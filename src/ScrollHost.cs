@@ -447,7 +447,7 @@ public sealed class ScrollHost : UserControl {
 			else {
 				brush.Color = s.GetTrack();
 			}
-			var gb = ColorExtension.B(brush.Color, 0.1);
+			var gb = ColorExtension.Darken(brush.Color, 0.1);
 			BorderPainter.DrawBorderedBox(g, thumb, gb, 1, brush.Color);
 		}
 	}

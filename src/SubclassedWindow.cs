@@ -26,8 +26,7 @@ namespace Shared
         /// <summary>
         ///     Sets the handler
         /// </summary>
-        // ReSharper disable once InconsistentNaming
-        public void cak(WindowProcHandler value)
+        public void SetHandler(WindowProcHandler value)
         {
             handler = value;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 
 // ReSharper disable once CheckNamespace
-// ReSharper disable InconsistentNaming
 internal static class WindowNative
 {
     /// <summary>
@@ -21,7 +20,7 @@ internal static class WindowNative
     /// <summary>
     ///     Sets the execution state of this thread, e.g. keeps the display on
     /// </summary>
-    internal static void ekn(ProcessFlags flags)
+    internal static void SetExecutionState(ProcessFlags flags)
     {
         SetThreadExecutionState(flags);
     }
