@@ -18,7 +18,7 @@ internal sealed class CustomTabControl : TabControl
 	/// </summary>
 	internal sealed class TabPageCollectionEditor : System.ComponentModel.Design.CollectionEditor
 	{
-		public TabPageCollectionEditor(System.Type b) : base(b)
+		public TabPageCollectionEditor(System.Type type) : base(type)
 		{
 		}
 		protected override System.Type CreateCollectionItemType()
@@ -59,7 +59,7 @@ internal sealed class CustomTabControl : TabControl
 		base.ControlAdded += new ControlEventHandler(this.OnTabControlAdded);
 		// Removing a tab can hide or replace the scroller window, so the hook is looked up again
 		// and repainted. The hovered index may no longer exist, so it is cleared.
-		base.ControlRemoved += delegate(object b, ControlEventArgs l)
+		base.ControlRemoved += delegate(object sender, ControlEventArgs e)
 		{
 			this.hoverIndex = -1;
 			this.FindScroller();
@@ -79,9 +79,9 @@ internal sealed class CustomTabControl : TabControl
 		Color result = this.highlightColor;
 		return result;
 	}
-	public void SetHighlightColor(Color b)
+	public void SetHighlightColor(Color color)
 	{
-		this.highlightColor = b;
+		this.highlightColor = color;
 		this.Invalidate();
 	}
 	private int GetHoveredTabIndex()
@@ -125,25 +125,25 @@ internal sealed class CustomTabControl : TabControl
 			this.Update();
 		}
 	}
-	protected override void OnSelecting(TabControlCancelEventArgs b)
+	protected override void OnSelecting(TabControlCancelEventArgs e)
 	{
 		// A null page returns without calling base, so Selecting handlers are not raised for it.
 		// For a disabled page, Cancel is set before base runs, so handlers already see it
 		// cancelled.
-		bool flag = b.TabPage == null;
+		bool flag = e.TabPage == null;
 		if (!flag)
 		{
-			bool flag2 = !b.TabPage.Enabled;
+			bool flag2 = !e.TabPage.Enabled;
 			if (flag2)
 			{
-				b.Cancel = true;
+				e.Cancel = true;
 			}
-			base.OnSelecting(b);
+			base.OnSelecting(e);
 		}
 	}
-	protected override void Dispose(bool b)
+	protected override void Dispose(bool disposing)
 	{
-		bool flag = b;
+		bool flag = disposing;
 		if (flag)
 		{
 			bool flag2 = this.components != null;
@@ -153,13 +153,13 @@ internal sealed class CustomTabControl : TabControl
 			}
 			this.imageList.Dispose();
 		}
-		base.Dispose(b);
+		base.Dispose(disposing);
 	}
-	protected override void OnPaint(PaintEventArgs b)
+	protected override void OnPaint(PaintEventArgs e)
 	{
-		this.PaintTabs(b.Graphics);
+		this.PaintTabs(e.Graphics);
 	}
-	internal void PaintTabs(Graphics b)
+	internal void PaintTabs(Graphics graphics)
 	{
 		bool flag = !base.Visible;
 		if (flag)
@@ -170,14 +170,14 @@ internal sealed class CustomTabControl : TabControl
 			Rectangle clientRectangle = base.ClientRectangle;
 			Rectangle displayRectangle = base.DisplayRectangle;
 			SolidBrush solidBrush = new SolidBrush(this.backgroundColor);
-			b.FillRectangle(solidBrush, clientRectangle);
+			graphics.FillRectangle(solidBrush, clientRectangle);
 			solidBrush.Dispose();
 			int width = SystemInformation.Border3DSize.Width;
 			Pen pen = new Pen(this.borderColor);
 			displayRectangle.Inflate(width, width);
-			b.DrawRectangle(pen, displayRectangle);
+			graphics.DrawRectangle(pen, displayRectangle);
 			pen.Dispose();
-			Region clip = b.Clip;
+			Region clip = graphics.Clip;
 			// Clip width is num - 5. With no visible scroller, a 400 px display width gives a 400
 			// px clip. With the scroller at client x 300, the clip is 295 px, so tabs never draw
 			// under the arrows.
@@ -195,14 +195,14 @@ internal sealed class CustomTabControl : TabControl
 				}
 			}
 			Rectangle rect2 = new Rectangle(displayRectangle.Left, clientRectangle.Top, num - 5, clientRectangle.Height);
-			b.SetClip(rect2);
+			graphics.SetClip(rect2);
 			for (int i = 0; i < base.TabCount; i++)
 			{
-				this.PaintTab(b, this.GetTabPages()[i], i);
+				this.PaintTab(graphics, this.GetTabPages()[i], i);
 			}
 			// The clip is restored so the selected-page border below is not cut off by the tab
 			// clip.
-			b.Clip = clip;
+			graphics.Clip = clip;
 			bool flag4 = base.SelectedTab != null;
 			if (flag4)
 			{
@@ -214,24 +214,24 @@ internal sealed class CustomTabControl : TabControl
 				displayRectangle.Offset(1, 1);
 				displayRectangle.Width -= 2;
 				displayRectangle.Height -= 2;
-				b.DrawRectangle(pen, displayRectangle);
+				graphics.DrawRectangle(pen, displayRectangle);
 				displayRectangle.Width -= 1;
 				displayRectangle.Height -= 1;
-				b.DrawRectangle(pen, displayRectangle);
+				graphics.DrawRectangle(pen, displayRectangle);
 				pen.Dispose();
 			}
 		}
 	}
-	internal void PaintTab(Graphics b, TabPage l, int r)
+	internal void PaintTab(Graphics graphics, TabPage page, int index)
 	{
 		// A zero ItemSize dimension means there is nothing to draw, so the tab is skipped.
 		bool flag = base.ItemSize.Width == 0 || base.ItemSize.Height == 0;
 		if (!flag)
 		{
-			Rectangle tabRect = base.GetTabRect(r);
-			RectangleF bounds = base.GetTabRect(r);
-			bool flag2 = base.SelectedIndex == r;
-			bool flag3 = r == this.hoverIndex;
+			Rectangle tabRect = base.GetTabRect(index);
+			RectangleF bounds = base.GetTabRect(index);
+			bool flag2 = base.SelectedIndex == index;
+			bool flag3 = index == this.hoverIndex;
 			// The selected tab's outline is raised 2 px. num2 is 0, so corners stay square, and
 			// the last point repeats the first to close the shape.
 			int num = flag2 ? -2 : 0;
@@ -263,38 +263,38 @@ internal sealed class CustomTabControl : TabControl
 				}
 				else
 				{
-					b.FillRectangle(Brushes.Black, tabRect);
+					graphics.FillRectangle(Brushes.Black, tabRect);
 				}
 			}
 			bool flag6 = flag2;
 			if (flag6)
 			{
-				using (SolidBrush fill = new SolidBrush(this.selectedTabColor)) b.FillRectangle(fill, tabRect);
+				using (SolidBrush fill = new SolidBrush(this.selectedTabColor)) graphics.FillRectangle(fill, tabRect);
 			}
 			else
 			{
 				bool flag7 = flag3;
 				if (flag7)
 				{
-					using (SolidBrush fill = new SolidBrush(this.hoverTabColor)) b.FillRectangle(fill, tabRect);
+					using (SolidBrush fill = new SolidBrush(this.hoverTabColor)) graphics.FillRectangle(fill, tabRect);
 				}
 				else
 				{
-					using (SolidBrush fill = new SolidBrush(this.tabColor)) b.FillRectangle(fill, tabRect);
+					using (SolidBrush fill = new SolidBrush(this.tabColor)) graphics.FillRectangle(fill, tabRect);
 				}
 			}
-			using (Pen outline = new Pen(this.borderColor)) b.DrawPolygon(outline, points);
+			using (Pen outline = new Pen(this.borderColor)) graphics.DrawPolygon(outline, points);
 			bool flag8 = flag2;
 			if (flag8)
 			{
 				// The accent strip starts 1 px above the tab to follow the raised outline.
 				Rectangle rect = new Rectangle(tabRect.X + 1, tabRect.Y - 1, tabRect.Width - 1, 2);
-				using (SolidBrush strip = new SolidBrush(this.selectedStripColor)) b.FillRectangle(strip, rect);
+				using (SolidBrush strip = new SolidBrush(this.selectedStripColor)) graphics.FillRectangle(strip, rect);
 			}
 			else
 			{
 				Rectangle rect2 = new Rectangle(tabRect.X, tabRect.Y, tabRect.Width, 2);
-				using (SolidBrush strip = new SolidBrush(this.stripColor)) b.FillRectangle(strip, rect2);
+				using (SolidBrush strip = new SolidBrush(this.stripColor)) graphics.FillRectangle(strip, rect2);
 			}
 			bool flag9 = flag2;
 			if (flag9)
@@ -302,37 +302,37 @@ internal sealed class CustomTabControl : TabControl
 				// Draws over the border between the selected tab and its page so they appear
 				// joined. Top alignment covers two rows below the tab, Bottom covers three rows
 				// above it.
-				Pen pen = new Pen(l.BackColor);
+				Pen pen = new Pen(page.BackColor);
 				TabAlignment alignment = base.Alignment;
 				if (alignment != TabAlignment.Top)
 				{
 					if (alignment == TabAlignment.Bottom)
 					{
-						b.DrawLine(pen, tabRect.Left + 1, tabRect.Top, tabRect.Right - 1, tabRect.Top);
-						b.DrawLine(pen, tabRect.Left + 1, tabRect.Top - 1, tabRect.Right - 1, tabRect.Top - 1);
-						b.DrawLine(pen, tabRect.Left + 1, tabRect.Top - 2, tabRect.Right - 1, tabRect.Top - 2);
+						graphics.DrawLine(pen, tabRect.Left + 1, tabRect.Top, tabRect.Right - 1, tabRect.Top);
+						graphics.DrawLine(pen, tabRect.Left + 1, tabRect.Top - 1, tabRect.Right - 1, tabRect.Top - 1);
+						graphics.DrawLine(pen, tabRect.Left + 1, tabRect.Top - 2, tabRect.Right - 1, tabRect.Top - 2);
 					}
 				}
 				else
 				{
-					b.DrawLine(pen, tabRect.Left + 1, tabRect.Bottom, tabRect.Right - 1, tabRect.Bottom);
-					b.DrawLine(pen, tabRect.Left + 1, tabRect.Bottom + 1, tabRect.Right - 1, tabRect.Bottom + 1);
+					graphics.DrawLine(pen, tabRect.Left + 1, tabRect.Bottom, tabRect.Right - 1, tabRect.Bottom);
+					graphics.DrawLine(pen, tabRect.Left + 1, tabRect.Bottom + 1, tabRect.Right - 1, tabRect.Bottom + 1);
 				}
 				pen.Dispose();
 			}
 			// The icon sits 8 px in and is centred vertically. The text area shifts right by 8 +
 			// width + 2, so a 16 px image moves the text by 26 px.
-			bool flag10 = l.ImageIndex >= 0 && base.ImageList != null && base.ImageList.Images[l.ImageIndex] != null;
+			bool flag10 = page.ImageIndex >= 0 && base.ImageList != null && base.ImageList.Images[page.ImageIndex] != null;
 			if (flag10)
 			{
 				int num3 = 8;
-				Image image = base.ImageList.Images[l.ImageIndex];
+				Image image = base.ImageList.Images[page.ImageIndex];
 				Rectangle rect3 = new Rectangle(tabRect.X + num3, tabRect.Y + 1, image.Width, image.Height);
 				float num4 = (float)(num3 + image.Width + 2);
 				rect3.Y += (tabRect.Height - image.Height) / 2;
 				bounds.X += num4;
 				bounds.Width -= num4;
-				b.DrawImage(image, rect3);
+				graphics.DrawImage(image, rect3);
 			}
 			StringFormat format = new StringFormat
 			{
@@ -342,7 +342,7 @@ internal sealed class CustomTabControl : TabControl
 			// flag9 equals the selected state. Selected text uses the highlight color. Hovered
 			// text passes through ColorExtension.Darken with 0.4. Disabled text is blended halfway
 			// toward dark gray.
-			SolidBrush solidBrush = flag9 ? new SolidBrush(this.GetHighlightColor()) : new SolidBrush(l.ForeColor);
+			SolidBrush solidBrush = flag9 ? new SolidBrush(this.GetHighlightColor()) : new SolidBrush(page.ForeColor);
 			bool flag11 = !flag9 && flag3;
 			if (flag11)
 			{
@@ -350,7 +350,7 @@ internal sealed class CustomTabControl : TabControl
 			}
 			else
 			{
-				bool flag12 = !l.Enabled;
+				bool flag12 = !page.Enabled;
 				if (flag12)
 				{
 					solidBrush.Color = ColorExtension.Lerp(solidBrush.Color, Color.FromArgb(30, 30, 30), 0.5);
@@ -366,28 +366,28 @@ internal sealed class CustomTabControl : TabControl
 			{
 				bounds.Y = bounds.Y;
 			}
-			b.DrawString(l.Text, this.Font, solidBrush, bounds, format);
+			graphics.DrawString(page.Text, this.Font, solidBrush, bounds, format);
 			solidBrush.Dispose();
 			format.Dispose();
 		}
 	}
-	internal void PaintScrollButtons(Graphics b)
+	internal void PaintScrollButtons(Graphics graphics)
 	{
 		Rectangle rect = default(Rectangle);
 		// The whole scroller client area is filled first so the native arrows are covered before
 		// the frame and chevrons are drawn.
 		NativeMethods.GetClientRect(this.scrollerWindow.Handle, ref rect);
 		Brush brush = new SolidBrush(this.GetBackgroundColor());
-		b.FillRectangle(brush, rect);
+		graphics.FillRectangle(brush, rect);
 		brush.Dispose();
 		rect.Y += 2;
 		Pen pen = new Pen(SystemColors.ControlDarkDark);
 		Rectangle rectangle = rect;
 		rectangle.Width--;
 		rectangle.Height -= 3;
-		b.DrawRectangle(pen, rectangle);
+		graphics.DrawRectangle(pen, rectangle);
 		pen.Dispose();
-		b.SmoothingMode = SmoothingMode.AntiAlias;
+		graphics.SmoothingMode = SmoothingMode.AntiAlias;
 		// Two 16×16 boxes, the second overlapping the first by 2 px. The left chevron's point is
 		// at 0.2 of the width, the right one's at 0.8.
 		RectangleF rectangleF = new RectangleF((float)(rect.Left + 4), (float)rect.Top + 0.5f, 16f, 16f);
@@ -407,8 +407,8 @@ internal sealed class CustomTabControl : TabControl
 			new PointF(rectangleF2.Left + rectangleF2.Width * 0.5f, rectangleF2.Top + rectangleF2.Height * 0.2f)
 		});
 		pen = new Pen(Color.Silver, 2f);
-		b.DrawLines(pen, array2);
-		b.DrawLines(pen, array);
+		graphics.DrawLines(pen, array2);
+		graphics.DrawLines(pen, array);
 		pen.Dispose();
 	}
 	protected override void OnCreateControl()
@@ -418,12 +418,12 @@ internal sealed class CustomTabControl : TabControl
 		// well as on tab add and remove.
 		this.FindScroller();
 	}
-	private void OnTabControlAdded(object b, ControlEventArgs l)
+	private void OnTabControlAdded(object sender, ControlEventArgs e)
 	{
 		this.FindScroller();
 		this.InvalidateScroller();
 	}
-	private void OnSelectedTabChanged(object b, EventArgs l)
+	private void OnSelectedTabChanged(object sender, EventArgs e)
 	{
 		this.InvalidateScroller();
 		this.Invalidate();
@@ -432,20 +432,20 @@ internal sealed class CustomTabControl : TabControl
 	{
 		// Hooks the first window from the GetWindow chain whose class name matches the resource
 		// string. It subclasses that window only once while scrollerHooked is set.
-		int className = 5;
-		bool flag = false;
-		IntPtr intPtr = NativeMethods.GetWindow(base.Handle, className);
+		int firstChild = 5;
+		bool found = false;
+		IntPtr intPtr = NativeMethods.GetWindow(base.Handle, firstChild);
 		while (intPtr != IntPtr.Zero)
 		{
 			// The 33-char buffer with a limit of 32 keeps GetClassName inside the array. Longer
 			// names are truncated and will not match.
 			char[] array = new char[33];
 			int num = NativeMethods.GetClassName(intPtr, array, 32);
-			string a = new string(array, 0, num);
-			bool flag2 = a == ResourceStrings.GetString(400508357);
+			string className = new string(array, 0, num);
+			bool flag2 = className == ResourceStrings.GetString(400508357);
 			if (flag2)
 			{
-				flag = true;
+				found = true;
 				bool flag3 = !this.scrollerHooked;
 				if (flag3)
 				{
@@ -457,9 +457,9 @@ internal sealed class CustomTabControl : TabControl
 			}
 			intPtr = NativeMethods.GetWindow(intPtr, 2);
 		}
-		// If the window was hooked but is no longer found, the flag is cleared so painting and
+		// If the window was hooked but is no longer found, the found is cleared so painting and
 		// invalidation stop using the old handle.
-		bool flag4 = flag || !this.scrollerHooked;
+		bool flag4 = found || !this.scrollerHooked;
 		if (!flag4)
 		{
 			this.scrollerHooked = false;
@@ -479,31 +479,31 @@ internal sealed class CustomTabControl : TabControl
 			}
 		}
 	}
-	protected override void WndProc(ref System.Windows.Forms.Message b)
+	protected override void WndProc(ref System.Windows.Forms.Message m)
 	{
 		// For this message, a zero ItemSize dimension is answered with 1 and base handling is
 		// skipped.
-		bool flag = b.Msg == 4904;
+		bool flag = m.Msg == 4904;
 		if (flag)
 		{
 			bool flag2 = base.ItemSize.Height != 0 && base.ItemSize.Width != 0;
 			if (flag2)
 			{
-				base.WndProc(ref b);
+				base.WndProc(ref m);
 			}
 			else
 			{
-				b.Result = (IntPtr)1;
+				m.Result = (IntPtr)1;
 			}
 		}
 		else
 		{
-			base.WndProc(ref b);
+			base.WndProc(ref m);
 		}
 	}
-	private int ScrollerWndProc(ref System.Windows.Forms.Message b)
+	private int ScrollerWndProc(ref System.Windows.Forms.Message m)
 	{
-		int msg = b.Msg;
+		int msg = m.Msg;
 		int result;
 		// Only this message is handled here. Every other message returns 0.
 		if (msg == 15)
@@ -514,7 +514,7 @@ internal sealed class CustomTabControl : TabControl
 			graphics.Dispose();
 			// The DC is released only after the Graphics built on it is disposed.
 			NativeMethods.ReleaseDC(this.scrollerWindow.Handle, hdc);
-			b.Result = IntPtr.Zero;
+			m.Result = IntPtr.Zero;
 			Rectangle rect;
 			rect = default(Rectangle);
 			NativeMethods.GetClientRect(this.scrollerWindow.Handle, ref rect);
@@ -543,20 +543,20 @@ internal sealed class CustomTabControl : TabControl
 		Color result = this.backgroundColor;
 		return result;
 	}
-	public void SetBackgroundColor(Color b)
+	public void SetBackgroundColor(Color color)
 	{
-		this.backgroundColor = b;
+		this.backgroundColor = color;
 		this.Invalidate();
 	}
-	private void OnMouseEnterControl(object b, EventArgs l)
+	private void OnMouseEnterControl(object sender, EventArgs e)
 	{
 		this.UpdateHover();
 	}
-	private void OnMouseLeaveControl(object b, EventArgs l)
+	private void OnMouseLeaveControl(object sender, EventArgs e)
 	{
 		this.UpdateHover();
 	}
-	private void OnMouseMoveControl(object b, MouseEventArgs l)
+	private void OnMouseMoveControl(object sender, MouseEventArgs e)
 	{
 		this.UpdateHover();
 	}
