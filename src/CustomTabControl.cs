@@ -23,8 +23,7 @@ internal sealed class CustomTabControl : TabControl
 		}
 		protected override System.Type CreateCollectionItemType()
 		{
-			System.Type result = typeof(TabPage);
-			return result;
+			return typeof(TabPage);
 		}
 	}
 	private readonly Color borderColor;
@@ -76,8 +75,7 @@ internal sealed class CustomTabControl : TabControl
 	}
 	public Color GetHighlightColor()
 	{
-		Color result = this.highlightColor;
-		return result;
+		return this.highlightColor;
 	}
 	public void SetHighlightColor(Color color)
 	{
@@ -106,19 +104,16 @@ internal sealed class CustomTabControl : TabControl
 		int num = this.GetHoveredTabIndex();
 		// Repaints only when the hovered tab changes. Update paints at once instead of waiting for
 		// the next idle paint.
-		bool flag = num != this.hoverIndex;
-		if (flag)
+		if (num != this.hoverIndex)
 		{
-			bool flag2 = this.hoverIndex != -1;
-			if (flag2)
+			if (this.hoverIndex != -1)
 			{
 				// The old rectangle must be invalidated before hoverIndex is overwritten, or the
 				// previous tab keeps its hover fill.
 				this.Invalidate(base.GetTabRect(this.hoverIndex));
 			}
 			this.hoverIndex = num;
-			bool flag3 = this.hoverIndex != -1;
-			if (flag3)
+			if (this.hoverIndex != -1)
 			{
 				this.Invalidate(base.GetTabRect(this.hoverIndex));
 			}
@@ -130,11 +125,9 @@ internal sealed class CustomTabControl : TabControl
 		// A null page returns without calling base, so Selecting handlers are not raised for it.
 		// For a disabled page, Cancel is set before base runs, so handlers already see it
 		// cancelled.
-		bool flag = e.TabPage == null;
-		if (!flag)
+		if (e.TabPage != null)
 		{
-			bool flag2 = !e.TabPage.Enabled;
-			if (flag2)
+			if (!e.TabPage.Enabled)
 			{
 				e.Cancel = true;
 			}
@@ -143,11 +136,9 @@ internal sealed class CustomTabControl : TabControl
 	}
 	protected override void Dispose(bool disposing)
 	{
-		bool flag = disposing;
-		if (flag)
+		if (disposing)
 		{
-			bool flag2 = this.components != null;
-			if (flag2)
+			if (this.components != null)
 			{
 				this.components.Dispose();
 			}
@@ -161,11 +152,7 @@ internal sealed class CustomTabControl : TabControl
 	}
 	internal void PaintTabs(Graphics graphics)
 	{
-		bool flag = !base.Visible;
-		if (flag)
-		{
-		}
-		else
+		if (base.Visible)
 		{
 			Rectangle clientRectangle = base.ClientRectangle;
 			Rectangle displayRectangle = base.DisplayRectangle;
@@ -182,11 +169,9 @@ internal sealed class CustomTabControl : TabControl
 			// px clip. With the scroller at client x 300, the clip is 295 px, so tabs never draw
 			// under the arrows.
 			int num = displayRectangle.Width + 5;
-			bool flag2 = this.scrollerHooked;
-			if (flag2)
+			if (this.scrollerHooked)
 			{
-				bool flag3 = NativeMethods.IsWindowVisible(this.scrollerWindow.Handle);
-				if (flag3)
+				if (NativeMethods.IsWindowVisible(this.scrollerWindow.Handle))
 				{
 					Rectangle rect = default(Rectangle);
 					NativeMethods.GetWindowRect(this.scrollerWindow.Handle, ref rect);
@@ -203,8 +188,7 @@ internal sealed class CustomTabControl : TabControl
 			// The clip is restored so the selected-page border below is not cut off by the tab
 			// clip.
 			graphics.Clip = clip;
-			bool flag4 = base.SelectedTab != null;
-			if (flag4)
+			if (base.SelectedTab != null)
 			{
 				TabPage selectedTab = base.SelectedTab;
 				Color backColor = selectedTab.BackColor;
@@ -225,20 +209,18 @@ internal sealed class CustomTabControl : TabControl
 	internal void PaintTab(Graphics graphics, TabPage page, int index)
 	{
 		// A zero ItemSize dimension means there is nothing to draw, so the tab is skipped.
-		bool flag = base.ItemSize.Width == 0 || base.ItemSize.Height == 0;
-		if (!flag)
+		if (base.ItemSize.Width != 0 && base.ItemSize.Height != 0)
 		{
 			Rectangle tabRect = base.GetTabRect(index);
 			RectangleF bounds = base.GetTabRect(index);
-			bool flag2 = base.SelectedIndex == index;
-			bool flag3 = index == this.hoverIndex;
+			bool selected = base.SelectedIndex == index;
+			bool hovered = index == this.hoverIndex;
 			// The selected tab's outline is raised 2 px. num2 is 0, so corners stay square, and
 			// the last point repeats the first to close the shape.
-			int num = flag2 ? -2 : 0;
+			int num = selected ? -2 : 0;
 			int num2 = 0;
 			Point[] points = new Point[7];
-			bool flag4 = base.Alignment == TabAlignment.Top;
-			if (flag4)
+			if (base.Alignment == TabAlignment.Top)
 			{
 				points[0] = new Point(tabRect.Left, tabRect.Bottom);
 				points[1] = new Point(tabRect.Left, tabRect.Top + num2 + num);
@@ -250,8 +232,7 @@ internal sealed class CustomTabControl : TabControl
 			}
 			else
 			{
-				bool flag5 = base.Alignment == TabAlignment.Bottom;
-				if (flag5)
+				if (base.Alignment == TabAlignment.Bottom)
 				{
 					points[0] = new Point(tabRect.Left, tabRect.Top);
 					points[1] = new Point(tabRect.Right, tabRect.Top);
@@ -266,15 +247,13 @@ internal sealed class CustomTabControl : TabControl
 					graphics.FillRectangle(Brushes.Black, tabRect);
 				}
 			}
-			bool flag6 = flag2;
-			if (flag6)
+			if (selected)
 			{
 				using (SolidBrush fill = new SolidBrush(this.selectedTabColor)) graphics.FillRectangle(fill, tabRect);
 			}
 			else
 			{
-				bool flag7 = flag3;
-				if (flag7)
+				if (hovered)
 				{
 					using (SolidBrush fill = new SolidBrush(this.hoverTabColor)) graphics.FillRectangle(fill, tabRect);
 				}
@@ -284,8 +263,7 @@ internal sealed class CustomTabControl : TabControl
 				}
 			}
 			using (Pen outline = new Pen(this.borderColor)) graphics.DrawPolygon(outline, points);
-			bool flag8 = flag2;
-			if (flag8)
+			if (selected)
 			{
 				// The accent strip starts 1 px above the tab to follow the raised outline.
 				Rectangle rect = new Rectangle(tabRect.X + 1, tabRect.Y - 1, tabRect.Width - 1, 2);
@@ -296,8 +274,7 @@ internal sealed class CustomTabControl : TabControl
 				Rectangle rect2 = new Rectangle(tabRect.X, tabRect.Y, tabRect.Width, 2);
 				using (SolidBrush strip = new SolidBrush(this.stripColor)) graphics.FillRectangle(strip, rect2);
 			}
-			bool flag9 = flag2;
-			if (flag9)
+			if (selected)
 			{
 				// Draws over the border between the selected tab and its page so they appear
 				// joined. Top alignment covers two rows below the tab, Bottom covers three rows
@@ -322,8 +299,7 @@ internal sealed class CustomTabControl : TabControl
 			}
 			// The icon sits 8 px in and is centred vertically. The text area shifts right by 8 +
 			// width + 2, so a 16 px image moves the text by 26 px.
-			bool flag10 = page.ImageIndex >= 0 && base.ImageList != null && base.ImageList.Images[page.ImageIndex] != null;
-			if (flag10)
+			if (page.ImageIndex >= 0 && base.ImageList != null && base.ImageList.Images[page.ImageIndex] != null)
 			{
 				int num3 = 8;
 				Image image = base.ImageList.Images[page.ImageIndex];
@@ -339,32 +315,25 @@ internal sealed class CustomTabControl : TabControl
 				Alignment = StringAlignment.Center,
 				LineAlignment = StringAlignment.Center
 			};
-			// flag9 equals the selected state. Selected text uses the highlight color. Hovered
+			// Selected text uses the highlight color. Hovered
 			// text passes through ColorExtension.Darken with 0.4. Disabled text is blended halfway
 			// toward dark gray.
-			SolidBrush solidBrush = flag9 ? new SolidBrush(this.GetHighlightColor()) : new SolidBrush(page.ForeColor);
-			bool flag11 = !flag9 && flag3;
-			if (flag11)
+			SolidBrush solidBrush = selected ? new SolidBrush(this.GetHighlightColor()) : new SolidBrush(page.ForeColor);
+			if (!selected && hovered)
 			{
 				solidBrush.Color = ColorExtension.Darken(solidBrush.Color, 0.4);
 			}
 			else
 			{
-				bool flag12 = !page.Enabled;
-				if (flag12)
+				if (!page.Enabled)
 				{
 					solidBrush.Color = ColorExtension.Lerp(solidBrush.Color, Color.FromArgb(30, 30, 30), 0.5);
 				}
 			}
-			bool flag13 = flag9;
-			if (flag13)
+			if (selected)
 			{
 				// Selected text moves up 1 px to stay centred in the raised tab.
 				bounds.Y += -1f;
-			}
-			else
-			{
-				bounds.Y = bounds.Y;
 			}
 			graphics.DrawString(page.Text, this.Font, solidBrush, bounds, format);
 			solidBrush.Dispose();
@@ -442,12 +411,10 @@ internal sealed class CustomTabControl : TabControl
 			char[] array = new char[33];
 			int num = NativeMethods.GetClassName(intPtr, array, 32);
 			string className = new string(array, 0, num);
-			bool flag2 = className == ResourceStrings.GetString(400508357);
-			if (flag2)
+			if (className == ResourceStrings.GetString(400508357))
 			{
 				found = true;
-				bool flag3 = !this.scrollerHooked;
-				if (flag3)
+				if (!this.scrollerHooked)
 				{
 					this.scrollerWindow = new SubclassedWindow(intPtr, true);
 					this.scrollerWindow.SetHandler(new SubclassedWindow.WindowProcHandler(this.ScrollerWndProc));
@@ -459,19 +426,16 @@ internal sealed class CustomTabControl : TabControl
 		}
 		// If the window was hooked but is no longer found, the found is cleared so painting and
 		// invalidation stop using the old handle.
-		bool flag4 = found || !this.scrollerHooked;
-		if (!flag4)
+		if (!found && this.scrollerHooked)
 		{
 			this.scrollerHooked = false;
 		}
 	}
 	private void InvalidateScroller()
 	{
-		bool flag = !this.scrollerHooked;
-		if (!flag)
+		if (this.scrollerHooked)
 		{
-			bool flag2 = NativeMethods.IsWindowVisible(this.scrollerWindow.Handle);
-			if (flag2)
+			if (NativeMethods.IsWindowVisible(this.scrollerWindow.Handle))
 			{
 				Rectangle rect = default(Rectangle);
 				NativeMethods.GetClientRect(this.scrollerWindow.Handle, ref rect);
@@ -483,11 +447,9 @@ internal sealed class CustomTabControl : TabControl
 	{
 		// For this message, a zero ItemSize dimension is answered with 1 and base handling is
 		// skipped.
-		bool flag = m.Msg == 4904;
-		if (flag)
+		if (m.Msg == 4904)
 		{
-			bool flag2 = base.ItemSize.Height != 0 && base.ItemSize.Width != 0;
-			if (flag2)
+			if (base.ItemSize.Height != 0 && base.ItemSize.Width != 0)
 			{
 				base.WndProc(ref m);
 			}
@@ -515,8 +477,7 @@ internal sealed class CustomTabControl : TabControl
 			// The DC is released only after the Graphics built on it is disposed.
 			NativeMethods.ReleaseDC(this.scrollerWindow.Handle, hdc);
 			m.Result = IntPtr.Zero;
-			Rectangle rect;
-			rect = default(Rectangle);
+			Rectangle rect = default(Rectangle);
 			NativeMethods.GetClientRect(this.scrollerWindow.Handle, ref rect);
 			// The painted client area is validated so the same update region is not reported
 			// again.
@@ -535,13 +496,11 @@ internal sealed class CustomTabControl : TabControl
 	}
 	public TabControl.TabPageCollection GetTabPages()
 	{
-		TabControl.TabPageCollection result = base.TabPages;
-		return result;
+		return base.TabPages;
 	}
 	public Color GetBackgroundColor()
 	{
-		Color result = this.backgroundColor;
-		return result;
+		return this.backgroundColor;
 	}
 	public void SetBackgroundColor(Color color)
 	{
