@@ -34,8 +34,7 @@ internal sealed class ByteBuffer : IDisposable
     /// <param name="initialCapacity">Initial capacity</param>
     public ByteBuffer(int initialCapacity)
     {
-        bool flag = initialCapacity < 0;
-        if (flag)
+        if (initialCapacity < 0)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400525319), ln.fbp(400527354));
         }
@@ -62,8 +61,7 @@ internal sealed class ByteBuffer : IDisposable
     /// <param name="isWritable">Bool</param>
     public ByteBuffer(byte[] theBytes, bool isWritable)
     {
-        bool flag = theBytes == null;
-        if (flag)
+        if (theBytes == null)
         {
             throw new ArgumentNullException(ln.fbp(400527312), ln.fbp(400525487));
         }
@@ -102,23 +100,19 @@ internal sealed class ByteBuffer : IDisposable
     /// <param name="publiclyVisible">publiclyVisible</param>
     public ByteBuffer(byte[] theBytes, int index, int count, bool isWritable, bool publiclyVisible)
     {
-        bool flag = theBytes == null;
-        if (flag)
+        if (theBytes == null)
         {
             throw new ArgumentNullException(ln.fbp(400527303), ln.fbp(400525487));
         }
-        bool flag2 = index < 0;
-        if (flag2)
+        if (index < 0)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400527290), ln.fbp(400525448));
         }
-        bool flag3 = count < 0;
-        if (flag3)
+        if (count < 0)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400527281), ln.fbp(400525448));
         }
-        bool flag4 = theBytes.Length - index < count;
-        if (flag4)
+        if (theBytes.Length - index < count)
         {
             throw new ArgumentException(ln.fbp(400525718));
         }
@@ -153,8 +147,7 @@ internal sealed class ByteBuffer : IDisposable
 
     protected void DisposeResources(bool disposing)
     {
-        bool flag = this.isDisposed;
-        if (!flag)
+        if (!this.isDisposed)
         {
             if (disposing)
             {
@@ -172,23 +165,19 @@ internal sealed class ByteBuffer : IDisposable
 
     private bool EnsureCapacity(int value)
     {
-        bool flag = value < 0;
-        if (flag)
+        if (value < 0)
         {
             throw new IOException(ln.fbp(400527268));
         }
-        bool flag2 = value > this.capacity;
         bool result;
-        if (flag2)
+        if (value > this.capacity)
         {
             int num2 = value;
-            bool flag3 = num2 < 256;
-            if (flag3)
+            if (num2 < 256)
             {
                 num2 = 256;
             }
-            bool flag4 = num2 < this.capacity * 2;
-            if (flag4)
+            if (num2 < this.capacity * 2)
             {
                 num2 = this.capacity * 2;
             }
@@ -208,8 +197,7 @@ internal sealed class ByteBuffer : IDisposable
 
     public byte[] GetBuffer()
     {
-        bool flag = !this.exposable;
-        if (flag)
+        if (!this.exposable)
         {
             throw new UnauthorizedAccessException(ln.fbp(400527242));
         }
@@ -223,8 +211,7 @@ internal sealed class ByteBuffer : IDisposable
 
     internal void GetBounds(out int start, out int end)
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
@@ -233,8 +220,7 @@ internal sealed class ByteBuffer : IDisposable
     }
     internal int GetPosition()
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
@@ -243,37 +229,32 @@ internal sealed class ByteBuffer : IDisposable
 
     internal int ReadInt32()
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
         int num;
         this.position = (num = this.position + 4);
-        bool flag2 = num > this.length;
-        if (flag2)
+        if (num > this.length)
         {
             this.position = this.length;
             throw new Exception(ln.fbp(400527179));
         }
-        return (int)(this.data[num - 4] | this.data[num - 3] << 8 | this.data[num - 2] << 16 | this.data[num - 1] << 24);
+        return this.data[num - 4] | this.data[num - 3] << 8 | this.data[num - 2] << 16 | this.data[num - 1] << 24;
     }
 
     internal int SkipBytes(int count)
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
         int num2 = this.length - this.position;
-        bool flag2 = num2 > count;
-        if (flag2)
+        if (num2 > count)
         {
             num2 = count;
         }
-        bool flag3 = num2 < 0;
-        if (flag3)
+        if (num2 < 0)
         {
             num2 = 0;
         }
@@ -283,8 +264,7 @@ internal sealed class ByteBuffer : IDisposable
 
     public int GetRemainingCapacity()
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
@@ -293,30 +273,24 @@ internal sealed class ByteBuffer : IDisposable
 
     public void SetCapacity(int value)
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
-        bool flag2 = value != this.capacity;
-        if (flag2)
+        if (value != this.capacity)
         {
-            bool flag3 = !this.expandable;
-            if (flag3)
+            if (!this.expandable)
             {
                 throw new Exception(ln.fbp(400527158));
             }
-            bool flag4 = value < this.length;
-            if (flag4)
+            if (value < this.length)
             {
                 throw new ArgumentOutOfRangeException(ln.fbp(400527126), ln.fbp(400527117));
             }
-            bool flag5 = value > 0;
-            if (flag5)
+            if (value > 0)
             {
                 byte[] array = new byte[value];
-                bool flag6 = this.length > 0;
-                if (flag6)
+                if (this.length > 0)
                 {
                     Buffer.BlockCopy(this.data, 0, array, 0, this.length);
                 }
@@ -332,8 +306,7 @@ internal sealed class ByteBuffer : IDisposable
 
     public long GetLength()
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
@@ -342,8 +315,7 @@ internal sealed class ByteBuffer : IDisposable
 
     public long GetRelativePosition()
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
@@ -352,18 +324,15 @@ internal sealed class ByteBuffer : IDisposable
 
     public void SetPosition(long value)
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
-        bool flag2 = value < 0L;
-        if (flag2)
+        if (value < 0L)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400527076), ln.fbp(400525448));
         }
-        bool flag3 = value > int.MaxValue;
-        if (flag3)
+        if (value > int.MaxValue)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400527067), ln.fbp(400527054));
         }
@@ -372,47 +341,39 @@ internal sealed class ByteBuffer : IDisposable
 
     public int Read([In, Out] byte[] buffer, int offset, int count)
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
-        bool flag2 = buffer == null;
-        if (flag2)
+        if (buffer == null)
         {
             throw new ArgumentNullException(ln.fbp(400527015), ln.fbp(400525487));
         }
-        bool flag3 = offset < 0;
-        if (flag3)
+        if (offset < 0)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400527002), ln.fbp(400525448));
         }
-        bool flag4 = count < 0;
-        if (flag4)
+        if (count < 0)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400526993), ln.fbp(400525448));
         }
-        bool flag5 = buffer.Length - offset < count;
-        if (flag5)
+        if (buffer.Length - offset < count)
         {
             throw new ArgumentException(ln.fbp(400525718));
         }
         int num = this.length - this.position;
-        bool flag6 = num > count;
-        if (flag6)
+        if (num > count)
         {
             num = count;
         }
-        bool flag7 = num <= 0;
         int result;
-        if (flag7)
+        if (num <= 0)
         {
             result = 0;
         }
         else
         {
-            bool flag8 = num <= 8;
-            if (flag8)
+            if (num <= 8)
             {
                 int num2 = num;
                 while (--num2 >= 0)
@@ -432,14 +393,12 @@ internal sealed class ByteBuffer : IDisposable
 
     public int ReadByte()
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
-        bool flag2 = this.position >= this.length;
         int result;
-        if (flag2)
+        if (this.position >= this.length)
         {
             result = -1;
         }
@@ -455,37 +414,32 @@ internal sealed class ByteBuffer : IDisposable
 
     public long Seek(long offset, SeekOrigin seekOrigin)
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
-        bool flag2 = offset > 2147483647L;
-        if (flag2)
+        if (offset > int.MaxValue)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400526980), ln.fbp(400527054));
         }
         switch (seekOrigin)
         {
             case SeekOrigin.Begin:
-                bool flag3 = offset < 0L;
-                if (flag3)
+                if (offset < 0L)
                 {
                     throw new IOException(ln.fbp(400526971));
                 }
                 this.position = this.origin + (int)offset;
                 break;
             case SeekOrigin.Current:
-                bool flag4 = offset + this.position < this.origin;
-                if (flag4)
+                if (offset + this.position < this.origin)
                 {
                     throw new IOException(ln.fbp(400526971));
                 }
                 this.position += (int)offset;
                 break;
             case SeekOrigin.End:
-                bool flag5 = this.length + offset < this.origin;
-                if (flag5)
+                if (this.length + offset < this.origin)
                 {
                     throw new IOException(ln.fbp(400526971));
                 }
@@ -499,30 +453,25 @@ internal sealed class ByteBuffer : IDisposable
 
     public void SetLength(long value)
     {
-        bool flag = !this.writable;
-        if (flag)
+        if (!this.writable)
         {
             throw new Exception(ln.fbp(400526908));
         }
-        bool flag2 = value > 2147483647L;
-        if (flag2)
+        if (value > int.MaxValue)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400526884), ln.fbp(400527054));
         }
-        bool flag3 = value < 0L || value > (long)(2147483647 - this.origin);
-        if (flag3)
+        if (value < 0L || value > int.MaxValue - this.origin)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400526875), ln.fbp(400527054));
         }
         int num2 = this.origin + (int)value;
-        bool flag4 = this.EnsureCapacity(num2);
-        if (!flag4 && num2 > this.length)
+        if (!this.EnsureCapacity(num2) && num2 > this.length)
         {
             Array.Clear(this.data, this.length, num2 - this.length);
         }
         this.length = num2;
-        bool flag5 = this.position > num2;
-        if (flag5)
+        if (this.position > num2)
         {
             this.position = num2;
         }
@@ -537,64 +486,52 @@ internal sealed class ByteBuffer : IDisposable
 
     public void Write(byte[] buffer, int offset, int count)
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
-        bool flag2 = !this.writable;
-        if (flag2)
+        if (!this.writable)
         {
             throw new Exception(ln.fbp(400526908));
         }
-        bool flag3 = buffer == null;
-        if (flag3)
+        if (buffer == null)
         {
             throw new ArgumentNullException(ln.fbp(400526862), ln.fbp(400525487));
         }
-        bool flag4 = offset < 0;
-        if (flag4)
+        if (offset < 0)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400526853), ln.fbp(400525448));
         }
-        bool flag5 = count < 0;
-        if (flag5)
+        if (count < 0)
         {
             throw new ArgumentOutOfRangeException(ln.fbp(400526840), ln.fbp(400525448));
         }
-        bool flag6 = buffer.Length - offset < count;
-        if (flag6)
+        if (buffer.Length - offset < count)
         {
             throw new ArgumentException(ln.fbp(400525718));
         }
         int num = this.position + count;
-        bool flag7 = num < 0;
-        if (flag7)
+        if (num < 0)
         {
             throw new IOException(ln.fbp(400527268));
         }
-        bool flag8 = num > this.length;
-        if (flag8)
+        if (num > this.length)
         {
-            bool flag9 = this.position > this.length;
-            bool flag10 = num > this.capacity;
-            if (flag10)
+            bool clearGap = this.position > this.length;
+            if (num > this.capacity)
             {
-                bool flag11 = this.EnsureCapacity(num);
-                if (flag11)
+                if (this.EnsureCapacity(num))
                 {
-                    flag9 = false;
+                    clearGap = false;
                 }
             }
-            bool flag12 = flag9;
-            if (flag12)
+            if (clearGap)
             {
                 Array.Clear(this.data, this.length, num - this.length);
             }
             this.length = num;
         }
-        bool flag13 = count <= 8;
-        if (flag13)
+        if (count <= 8)
         {
             int num2 = count;
             while (--num2 >= 0)
@@ -611,32 +548,26 @@ internal sealed class ByteBuffer : IDisposable
 
     public void WriteByte(byte value)
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
-        bool flag2 = !this.writable;
-        if (flag2)
+        if (!this.writable)
         {
             throw new Exception(ln.fbp(400526908));
         }
-        bool flag3 = this.position >= this.length;
-        if (flag3)
+        if (this.position >= this.length)
         {
             int num = this.position + 1;
-            bool flag4 = this.position > this.length;
-            bool flag5 = num >= this.capacity;
-            if (flag5)
+            bool clearGap = this.position > this.length;
+            if (num >= this.capacity)
             {
-                bool flag6 = this.EnsureCapacity(num);
-                if (flag6)
+                if (this.EnsureCapacity(num))
                 {
-                    flag4 = false;
+                    clearGap = false;
                 }
             }
-            bool flag7 = flag4;
-            if (flag7)
+            if (clearGap)
             {
                 Array.Clear(this.data, this.length, this.position - this.length);
             }
@@ -649,13 +580,11 @@ internal sealed class ByteBuffer : IDisposable
     }
     public void WriteTo(Stream stream)
     {
-        bool flag = !this.isOpen;
-        if (flag)
+        if (!this.isOpen)
         {
             throw new Exception(ln.fbp(400527203));
         }
-        bool flag2 = stream == null;
-        if (flag2)
+        if (stream == null)
         {
             throw new ArgumentNullException(ln.fbp(400526831), ln.fbp(400526818));
         }
