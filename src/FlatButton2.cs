@@ -26,8 +26,7 @@ public sealed class FlatButton2 : Button
 
 	public Point GetTextOffset()
 	{
-		Point point = this.textOffset;
-		return point;
+		return this.textOffset;
 	}
 
 	public void SetTextOffset(Point point)
@@ -37,8 +36,7 @@ public sealed class FlatButton2 : Button
 
 	public Point GetImageOffset()
 	{
-		Point point = this.imageOffset;
-		return point;
+		return this.imageOffset;
 	}
 
 	public void SetImageOffset(Point point)
@@ -54,34 +52,31 @@ public sealed class FlatButton2 : Button
 	{
 		try
 		{
-			FlatButton2 button;
-			button = this;
 			paintEventArgs.Graphics.SmoothingMode = global::System.Drawing.Drawing2D.SmoothingMode.HighSpeed;
 			bool enabled = base.Enabled;
 			// "Pressed" needs the left button held and, after the next step, the cursor inside the
 			// client area.
-			bool flag = enabled && (global::System.Windows.Forms.Control.MouseButtons & global::System.Windows.Forms.MouseButtons.Left) == global::System.Windows.Forms.MouseButtons.Left;
-			bool flag2 = enabled && button.ClientRectangle.Contains(button.PointToClient(global::System.Windows.Forms.Control.MousePosition));
-			flag &= flag2;
+			bool pressed = enabled && (global::System.Windows.Forms.Control.MouseButtons & global::System.Windows.Forms.MouseButtons.Left) == global::System.Windows.Forms.MouseButtons.Left;
+			bool hovered = enabled && this.ClientRectangle.Contains(this.PointToClient(global::System.Windows.Forms.Control.MousePosition));
+			pressed &= hovered;
 			// In the designer, hover and press are both cleared, so the button always shows its
 			// resting look there.
-			bool designMode = base.DesignMode;
-			if (designMode)
+			if (base.DesignMode)
 			{
-				flag = (flag2 = false);
+				pressed = (hovered = false);
 			}
 			Color color;
 			Color color2;
 			Color color3;
 			if (enabled)
 			{
-				if (flag)
+				if (pressed)
 				{
 					color = this.ForeColor;
 					color2 = Color.Transparent;
 					color3 = Color.Transparent;
 				}
-				else if (flag2)
+				else if (hovered)
 				{
 					color = this.ForeColor;
 					color2 = Color.Transparent;
@@ -101,13 +96,12 @@ public sealed class FlatButton2 : Button
 				color3 = Color.Transparent;
 			}
 			// The border is drawn only while an enabled button is hovered.
-			if (enabled && flag2)
+			if (enabled && hovered)
 			{
 				BorderPainter.DrawBorderedBox(paintEventArgs.Graphics, base.ClientRectangle, color, 0.0, color2, color3);
 			}
 			Image image = base.Image;
-			designMode = (image == null);
-			if (!designMode)
+			if (image != null)
 			{
 				// The image is clipped to a 1-pixel inset, and the previous clip is restored after
 				// drawing.
@@ -121,8 +115,7 @@ public sealed class FlatButton2 : Button
 				rectangle.Inflate(-1, -1);
 				// While pressed, the image shifts one pixel down and right, e.g. (42,7) becomes
 				// (43,8).
-				designMode = flag;
-				if (designMode)
+				if (pressed)
 				{
 					rectangle.X++;
 					rectangle.Y++;
@@ -138,26 +131,24 @@ public sealed class FlatButton2 : Button
 				paintEventArgs.Graphics.Clip = clip;
 				clip.Dispose();
 			}
-			Rectangle clientRectangle = button.ClientRectangle;
+			Rectangle clientRectangle = this.ClientRectangle;
 			TextFormatFlags textFormatFlags = this.GetTextFormatFlags(this.TextAlign);
 			// Any alignment other than MiddleCenter insets the text box by 2 pixels per side, e.g.
 			// 100x30 becomes (2,2,96,26).
-			designMode = (textFormatFlags == (TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter));
-			if (!designMode)
+			if (textFormatFlags != (TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter))
 			{
 				clientRectangle.Inflate(-2, -2);
 			}
 			clientRectangle.X += this.GetTextOffset().X;
 			clientRectangle.Y += this.GetTextOffset().Y;
-			designMode = enabled;
-			if (designMode)
+			if (enabled)
 			{
-				TextRenderer.DrawText(paintEventArgs.Graphics, button.Text, button.Font, clientRectangle, this.ForeColor, textFormatFlags);
+				TextRenderer.DrawText(paintEventArgs.Graphics, this.Text, this.Font, clientRectangle, this.ForeColor, textFormatFlags);
 			}
 			else
 			{
 				// Disabled text always uses this fixed grey, whatever ForeColor is set to.
-				TextRenderer.DrawText(paintEventArgs.Graphics, button.Text, button.Font, clientRectangle, Color.FromArgb(85, 85, 87), textFormatFlags);
+				TextRenderer.DrawText(paintEventArgs.Graphics, this.Text, this.Font, clientRectangle, Color.FromArgb(85, 85, 87), textFormatFlags);
 			}
 		}
 		catch (Exception)
