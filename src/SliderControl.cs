@@ -13,7 +13,7 @@ using System.Windows.Forms;
 sealed class SliderControl : Control {
 	bool dragging;
 	bool DragOnClick;
-	Action<double> onmousedownup;
+	Action<double> valueChanged;
 	bool showLabel;
 	Color highlightcolor;
 	double progress;
@@ -89,21 +89,21 @@ sealed class SliderControl : Control {
 	/// loop retries with the newer list so no subscriber is lost.
 	/// </summary>
 	public void AddValueChanged(Action<double> func) {
-		Action<double> handler = onmousedownup;
+		Action<double> handler = valueChanged;
 		Action<double> func2;
 		do {
 			func2 = handler;
 			Action<double> func3 = (Action<double>)Delegate.Combine(func2, func);
-			handler = Interlocked.CompareExchange(ref onmousedownup, func3, func2);
+			handler = Interlocked.CompareExchange(ref valueChanged, func3, func2);
 		} while (handler != func2);
 	}
 	public void RemoveValueChanged(Action<double> func) {
-		Action<double> handler = onmousedownup;
+		Action<double> handler = valueChanged;
 		Action<double> func2;
 		do {
 			func2 = handler;
 			Action<double> func3 = (Action<double>)Delegate.Remove(func2, func);
-			handler = Interlocked.CompareExchange(ref onmousedownup, func3, func2);
+			handler = Interlocked.CompareExchange(ref valueChanged, func3, func2);
 		} while (handler != func2);
 	}
 	protected override void OnPaint(PaintEventArgs e) {
@@ -144,14 +144,14 @@ sealed class SliderControl : Control {
 			e.Graphics.FillRectangle(gradientBrush, outerRect);
 			gradientBrush.Dispose();
 
-			var s = GetLabelFormatter() == null ? drawDefaultText(GetValue()) : GetLabelFormatter()(GetValue());
+			var s = GetLabelFormatter() == null ? FormatDefaultLabel(GetValue()) : GetLabelFormatter()(GetValue());
 			var rect = ClientRectangle;
 			if (GetShowLabel())
 				TextRenderer.DrawText(e.Graphics, s, Font, rect, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
 		}
 		catch (Exception) {}
 	}
-	private static string drawDefaultText(double p) {
+	private static string FormatDefaultLabel(double p) {
 		// Rounds to two decimals before scaling, so 0.25 shows as "25%".
 		var s = string.Format("{0}%", Math.Round(p, 2) * 100);
 		return s;
@@ -161,7 +161,7 @@ sealed class SliderControl : Control {
 		dragging = true;
 		// Click position maps straight to a value: x = 30 on a 120 px wide control gives 0.25.
 		SetValue(e.X / (double)Bounds.Width);
-		curChange(GetValue());
+		RaiseValueChanged(GetValue());
 
 		Invalidate();
 	}
@@ -179,18 +179,18 @@ sealed class SliderControl : Control {
 			tmp = 1;
 		}
 		SetValue(tmp);
-		curChange(GetValue());
+		RaiseValueChanged(GetValue());
 		Invalidate();
 	}
 	private void onMouseUp(object sender, MouseEventArgs e) {
 		dragging = false;
 		// Fires once more on release, so listeners always see the final value.
-		curChange(GetValue());
+		RaiseValueChanged(GetValue());
 	}
-	private void curChange(double val) {
+	private void RaiseValueChanged(double val) {
 		// Copied to a local so an unsubscribe between the null check and the call cannot leave a
 		// null delegate.
-		var handler = onmousedownup;
+		var handler = valueChanged;
 		if(handler != null) {
 			handler(val);
 		}
