@@ -60,8 +60,7 @@ internal sealed class HighlightTreeView : TreeView
 		Rectangle bounds;
 		// Selected or Marked rows are filled across the full control width starting at x = 0, not
 		// just the text bounds.
-		bool flag = (drawTreeNodeEventArgs.State & TreeNodeStates.Selected) == TreeNodeStates.Selected || (drawTreeNodeEventArgs.State & TreeNodeStates.Marked) == TreeNodeStates.Marked;
-		if (flag)
+		if ((drawTreeNodeEventArgs.State & TreeNodeStates.Selected) == TreeNodeStates.Selected || (drawTreeNodeEventArgs.State & TreeNodeStates.Marked) == TreeNodeStates.Marked)
 		{
 			Graphics graphics = drawTreeNodeEventArgs.Graphics;
 			Brush brush = this.highlightBrush;
@@ -75,16 +74,13 @@ internal sealed class HighlightTreeView : TreeView
 		}
 		else
 		{
-			bool flag2;
 			Rectangle clientRectangle = base.ClientRectangle;
 			Point point = base.PointToClient(Control.MousePosition);
 			bounds = drawTreeNodeEventArgs.Bounds;
 			// Hover test with strict bounds: a cursor exactly on a row's top or bottom edge counts
 			// as outside.
-			bool flag3 = point.X > clientRectangle.X && point.X < clientRectangle.X + clientRectangle.Width && point.Y < bounds.Bottom && point.Y > bounds.Top;
-			flag2 = flag3;
-			flag = !flag2;
-			if (flag)
+			bool hovered = point.X > clientRectangle.X && point.X < clientRectangle.X + clientRectangle.Width && point.Y < bounds.Bottom && point.Y > bounds.Top;
+			if (!hovered)
 			{
 				drawTreeNodeEventArgs.Graphics.DrawString(drawTreeNodeEventArgs.Node.Text, this.Font, Brushes.White, drawTreeNodeEventArgs.Node.Bounds);
 			}
@@ -120,18 +116,15 @@ internal sealed class HighlightTreeView : TreeView
 	{
 		// Setting SelectedNode below raises AfterSelect again; this flag stops that nested call
 		// from reprocessing.
-		bool flag = this.isSelecting;
-		if (!flag)
+		if (!this.isSelecting)
 		{
 			TreeNode node = treeViewEventArgs.Node;
-			flag = ((object)this.lastSelectedNode == node);
-			if (!flag)
+			if (this.lastSelectedNode != node)
 			{
 				this.isSelecting = true;
 				this.IsUpdatingSelection = true;
 				TreeNode treeNode = node;
-				flag = !object.Equals(node, treeNode.TreeView.SelectedNode);
-				if (flag)
+				if (!object.Equals(node, treeNode.TreeView.SelectedNode))
 				{
 					treeNode.TreeView.SelectedNode = node;
 				}
@@ -139,8 +132,7 @@ internal sealed class HighlightTreeView : TreeView
 				// children, including the selected node itself.
 				for (; treeNode != null; treeNode = treeNode.Parent)
 				{
-					flag = (treeNode.Nodes.Count > 0);
-					if (flag)
+					if (treeNode.Nodes.Count > 0)
 					{
 						treeNode.Expand();
 					}
